@@ -36,7 +36,7 @@ public class Container : MonoBehaviour
         price *= Random.Range(0.5f, 1.5f) * GM.curDungLvl;
         GenerateLoot();
     }
-    public void SetDamage(float dmg, bool notPlayerDamage = false)
+    public void SetDamage(float dmg = 1, bool notPlayerDamage = false)
     {
         if (!notPlayerDamage)
         {

@@ -66,7 +66,7 @@ public class Spawner : MonoBehaviour
             if (go.GetComponent<Mob>().bloodParticle || go.GetComponent<Mob>().bloodSlimeParticle) Destroy(Instantiate(go.GetComponent<Mob>().bloodParticle ? go.GetComponent<Mob>().bloodParticle : go.GetComponent<Mob>().bloodSlimeParticle, transform.position, transform.rotation), 1);
             // Neutral mobs are not registered with GameManager and so do not count toward the 35
             // limit.
-            if (go.GetComponent<Mob>().faction != Faction.neutral)
+            if (go.GetComponent<Mob>().faction != c.Factions.neutral)
             {
                 GM.mobsGo.Add(go);
                 GM.mobsCount++;

@@ -16,7 +16,7 @@ public class UO_Shop : IUO
 	public override bool Condition(Creature t)
 	{
 		// Selling is offered only while the NPC is human faction.
-		return npc.faction == Factions.Human;
+		return npc.faction == c.Factions.Human;
 	}
 
 	public override void OnStay ()

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the behaviours of usable objects.
+/// </summary>
+public interface IUObject
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the player's object.
+/// </summary>
+public class PlayerController : MonoBehaviour
+{
+}

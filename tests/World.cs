@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Builds the parts of a floor that the tests share, as a scene would hold them.</summary>
+static class World
+{
+    public static GameManager GM;
+
+    /// <summary>A fresh scene with the GameController object and a main camera.</summary>
+    public static GameManager Floor(int seed = 0)
+    {
+        Engine.Reset(seed);
+        GameObject gc = Make("GameController");
+        gc.tag = "GameController";
+        GM = gc.AddComponent<GameManager>();
+        GM.UseButton = Make("UseButton", 0, 0, gc).AddComponent<Button>();
+        GM.UseButton.gameObject.AddComponent<Image>();
+        GM.UseButton.gameObject.SetActive(false);
+        GM.SellWindow = Make("SellWindow", 0, 0, gc);
+        GM.SellWindow.SetActive(false);
+        GM.HelpText = Make("HelpText", 0, 0, gc).AddComponent<Text>();
+        gc.AddComponent<SFXController>();
+        gc.AddComponent<CameraController>();
+        gc.AddComponent<MusicController>();
+        gc.AddComponent<AudioSource>();
+        gc.AddComponent<PopupTextManager>().PopupTextPrefab = Prefab("Popup").AddComponent<Text>();
+        gc.AddComponent<DialogueSystem>();
+        Make("Camera").AddComponent<Camera>().tag = "MainCamera";
+        return GM;
+    }
+
+    public static GameObject Make(string name, float x = 0, float y = 0, GameObject parent = null)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = new Vector3(x, y);
+        if (parent != null) go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    public static GameObject Prefab(string name)
+    {
+        GameObject go = new GameObject(name);
+        Engine.Prefab(go);
+        return go;
+    }
+
+    /// <summary>An object with a circle collider and component T.</summary>
+    public static T Body<T>(string name, float x, float y = 0, float radius = 0.5f, bool trigger = false) where T : Component, new()
+    {
+        GameObject go = Make(name, x, y);
+        CircleCollider2D coll = go.AddComponent<CircleCollider2D>();
+        coll.radius = radius;
+        coll.isTrigger = trigger;
+        return go.AddComponent<T>();
+    }
+
+    public static Character Player(float x, float y = 0)
+    {
+        Character player = Body<Character>("Player", x, y);
+        player.tag = "Player";
+        player.gameObject.AddComponent<PlayerController>();
+        return player;
+    }
+
+    /// <summary>A usable object: trigger, UsableObject and its behaviour T on one object.</summary>
+    public static T Usable<T>(float x, bool disableButtonOnUse = true) where T : IUO, new()
+    {
+        T iuo = Body<T>(typeof(T).Name, x, 0, 1, true);
+        iuo.gameObject.AddComponent<UsableObject>().disableButtonOnUse = disableButtonOnUse;
+        return iuo;
+    }
+
+    /// <summary>Moves the player to x and runs a frame so that triggers answer.</summary>
+    public static void Walk(Creature player, float x)
+    {
+        player.transform.position = new Vector3(x, player.transform.position.y);
+        Engine.Frames(2);
+    }
+}
