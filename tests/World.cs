@@ -78,4 +78,23 @@ static class World
         player.transform.position = new Vector3(x, player.transform.position.y);
         Engine.Frames(2);
     }
+
+    /// <summary>The top bar under the GameController, with its four tabs.</summary>
+    public static UI_RightTopBar Bar()
+    {
+        UI_RightTopBar bar = Make("RightTopBar", 0, 0, GM.gameObject).AddComponent<UI_RightTopBar>();
+        bar.MinimapPrefab = Prefab("Minimap");
+        bar.MinimapPrefab.AddComponent<room.MinimapController>();
+        bar.buttons = new Button[4];
+        bar.bars = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            bar.buttons[i] = Make("Tab", 0, 0, bar.gameObject).AddComponent<Button>();
+            bar.buttons[i].gameObject.AddComponent<Image>();
+            bar.bars[i] = Make("Bar", 0, 0, bar.gameObject);
+        }
+        bar.MapFullscreen = Make("Map", 0, 0, bar.gameObject);
+        bar.FOW_go = Make("Fog", 0, 0, bar.gameObject);
+        return bar;
+    }
 }
