@@ -27,23 +27,134 @@ public class UsableTests
         Assert.True(player.BuffsContains(altar.effect));
         Assert.Contains(uo.SFX_OnUse, AudioSource.Heard);
         Assert.False(Shown);
+        World.Walk(player, 0);
+        World.Walk(player, 4.5f);
+        Assert.True(Shown);
+        World.Walk(player, 0);
+        Assert.False(Shown);
+        World.Walk(player, 4.5f);
+        player.HP_cur = 0;
+        altar.effect = new Buff();
+        gm.OnUseButton();
+        Assert.False(player.BuffsContains(altar.effect));
+    }
+
+    static Character Reach(float x)
+    {
+        Character player = World.Player(0);
+        Engine.Frames(2);
+        World.Walk(player, x - 0.5f);
+        return player;
     }
 
     [Fact]
-    public void UseButtonHidesOnLeavingAndRefusesTheDead()
+    public void J23_StairsSaveAndMoveOn()
+    {
+        var cases = new (Locations loc, int floor, int endless, string scene, string key, int deep, int realDeep, bool boss)[]
+        {
+            (Locations.tutorial, 1, 0, "floor_catacombs", "tutorialComplete", 1, 1, false),
+            (Locations.catacombs, 2, 0, "floor_catacombs", null, 3, 1, false),
+            (Locations.catacombs, 5, 0, "floor_catacombsBoss", "catacombsBoss", 1, 0, true),
+            (Locations.catacombs, 5, 1, "floor_catacombs", null, 6, 1, false),
+            (Locations.crypt, 3, 0, "floor_crypt", null, 4, 1, false),
+            (Locations.catacombsBoss, 1, 0, "floor_prison", "catacombsEndless", 1, 1, false),
+            (Locations.prison, 5, 0, "floor_prisonBoss", "prisonBoss", 1, 0, true),
+            (Locations.prisonBoss, 1, 0, "floor_waterDung", "tomb", 1, 1, false),
+            (Locations.tomb, 2, 0, "floor_tomb", null, 3, 1, false),
+            (Locations.waterDung, 5, 0, "floor_waterDungBoss", "waterDungBoss", 1, 0, false),
+            (Locations.waterDungBoss, 1, 0, "floor_ruins", "ruins", 1, 1, false),
+            (Locations.ruins, 5, 0, "floor_ruins", "altarOfLight", 6, 0, false),
+            (Locations._shop, 3, 0, "floor_prison", null, 3, 0, false),
+            (Locations._treasury, 3, 0, "floor_prison", null, 3, 1, false),
+        };
+        foreach (var k in cases)
+        {
+            GameManager gm = World.Floor();
+            PlayerPrefs.SetInt("curDeep", k.floor);
+            PlayerPrefs.SetInt("Endless", k.endless);
+            PlayerPrefs.SetString("loc", "floor_prison");
+            gm.location = k.loc;
+            World.Usable<UO_Stairs>(5);
+            Reach(5);
+            gm.OnUseButton();
+            Assert.Equal(k.scene, SceneManager.requestedScene);
+            Assert.Equal(k.deep, PlayerPrefs.GetInt("curDeep"));
+            Assert.Equal(k.realDeep, PlayerPrefs.GetInt("realDeep"));
+            Assert.Equal(1, PlayerPrefs.GetInt(k.key ?? "clearsList"));
+            Assert.Equal(k.boss, Object.FindObjectOfType<MusicController>().state == MusicController.MUSIC_STATE.BOSS);
+        }
+    }
+
+    [Fact]
+    public void StairsCountClearFloorsAndClaustrophobia()
+    {
+        foreach (bool clear in new[] { true, false })
+        {
+            GameManager gm = World.Floor();
+            Social.localUser.Authenticate(ok => { });
+            PlayerPrefs.SetInt("clearsList", 4);
+            World.Usable<UO_Stairs>(5);
+            if (!clear)
+            {
+                World.Make("Box", 20).AddComponent<Container>().itemsList = new List<GameObject>();
+                gm.mobsCount = 1;
+            }
+            Reach(5);
+            gm.OnUseButton();
+            Assert.Equal(clear ? 5 : 0, PlayerPrefs.GetInt("clearsList"));
+            Assert.Equal(clear, Social.reported.ContainsKey("ACHIEVEMENT_ID_PLACEHOLDER"));
+        }
+    }
+
+    [Fact]
+    public void J24_TablesOpenTheMapAndShowHelp()
     {
         GameManager gm = World.Floor();
-        UO_Altar altar = World.Usable<UO_Altar>(5);
-        altar.effect = new Buff();
-        Character player = World.Player(0);
-        Engine.Frames(2);
-        World.Walk(player, 4.5f);
-        Assert.True(Shown);
-        player.HP_cur = 0;
+        UI_RightTopBar bar = World.Bar();
+        PlayerPrefs.SetInt("bld_map", 1);
+        World.Usable<UO_TableMap>(5, false);
+        UO_TableTutorial tutorial = World.Usable<UO_TableTutorial>(10, false), random = World.Usable<UO_TableTutorial>(20);
+        tutorial.tutorialID = "tutorial_use";
+        random.tutorialID = "";
+        random.randomTutorials = new[] { "tutorial_move" };
+        Reach(5);
         gm.OnUseButton();
-        Assert.False(player.BuffsContains(altar.effect));
-        World.Walk(player, 0);
+        Assert.True(bar.MapFullscreen.activeSelf);
+        Assert.False(bar.FOW_go.activeSelf);
+        Assert.Equal(GameManager.ScreenStates.WORLD_MAP, gm.screenState);
+        Assert.Equal("tutorial_move", random.tutorialID);
+        World.Walk(Object.FindObjectOfType<Character>(), 9.5f);
+        gm.OnUseButton();
+        Assert.Equal("Stand at an object and press the use button", gm.HelpText.text);
+    }
+
+    [Fact]
+    public void J25_TorchDropsOrLights()
+    {
+        GameManager gm = World.Floor();
+        Item torchItem = ScriptableObject.CreateInstance<Item>();
+        UO_Torch lit = World.Usable<UO_Torch>(5), unlit = World.Usable<UO_Torch>(10, false);
+        lit.activateChance = 1;
+        unlit.activateChance = 0;
+        foreach (UO_Torch t in new[] { lit, unlit })
+        {
+            t.activeTorch = World.Make("Fire", 0, 0, t.gameObject);
+            t.torchDrop = World.Prefab("TorchDrop");
+            t.torchDrop.AddComponent<ItemDrop>().equipItem = t.torchItem = torchItem;
+        }
+        Character player = Reach(5);
+        gm.OnUseButton();
+        Assert.False(lit.activeTorch.activeSelf);
+        Assert.Single(Object.FindObjectsOfType<ItemDrop>());
+        World.Walk(player, 9.5f);
         Assert.False(Shown);
+        player.inventory.Add(torchItem);
+        World.Walk(player, 0);
+        World.Walk(player, 9.5f);
+        gm.OnUseButton();
+        Assert.True(unlit.activeTorch.activeSelf);
+        Assert.Empty(player.inventory);
+        Assert.Equal("The torch is lit", GameObject.Find("Popup(Clone)").GetComponent<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
