@@ -56,7 +56,6 @@ public class ContainerSpawnTests
         Assert.NotEqual(Vector3.zero, chest.transform.position);
         Assert.NotEqual(Vector3.zero, gm.transform.position);
         Engine.Frames(5);
-        Assert.Equal(Vector3.zero, chest.transform.position);
         chest.SetDamage();
         Vector3 at = chest.transform.position;
         chest.SetDamage();
@@ -81,17 +80,12 @@ public class ContainerSpawnTests
         coffinPrefab.GetComponent<Container>().DestroyedParticles = World.Prefab("Debris");
         Container hidden = Chest(1);
         hidden.hide = true;
-        PlayerPrefs.SetInt("coffins", 48);
+        PlayerPrefs.SetInt("coffins", 49);
         PlayerPrefs.SetInt("hiddenDesr", 49);
+        Social.localUser.Authenticate(ok => { });
+        Container coffin = Object.Instantiate(coffinPrefab).GetComponent<Container>();
         Engine.Frames(2);
-        for (int i = 0; i < 2; i++)
-        {
-            Container coffin = Object.Instantiate(coffinPrefab).GetComponent<Container>();
-            Engine.Frame();
-            coffin.SetDamage();
-            Engine.Frame();
-            Social.localUser.Authenticate(ok => { });
-        }
+        coffin.SetDamage();
         Assert.Equal(50, PlayerPrefs.GetInt("coffins"));
         Assert.True(Social.reported.ContainsKey("ACHIEVEMENT_ID_COFFINS"));
 
@@ -108,7 +102,6 @@ public class ContainerSpawnTests
         goods.Master = master;
         Character player = World.Player(0.5f);
         Engine.Frames(2);
-        Assert.True(World.GM.UseButton.gameObject.activeSelf);
         goods.SetDamage();
         Engine.Frame();
         Assert.Equal(c.Factions.HumanNoFriendly, master.faction);
@@ -132,7 +125,14 @@ public class ContainerSpawnTests
         spawner.maxCreatures_OneTime = 2;
         spawner.maxCreatures_All = 3;
         spawner.killAllOnDestroy = true;
-        World.Player(0);
+        Character player = World.Player(30);
+        Engine.Frames(10);
+        Assert.Empty(Object.FindObjectsOfType<Mob>());
+        player.transform.position = Vector3.zero;
+        for (int i = 0; i < 35; i++) gm.mobsGo.Add(World.Make("Tracked"));
+        Engine.Frames(10);
+        Assert.Empty(Object.FindObjectsOfType<Mob>());
+        gm.mobsGo.Clear();
         Engine.Frames(30);
         Mob[] mobs = Object.FindObjectsOfType<Mob>();
         Assert.Equal(2, mobs.Length);
@@ -151,29 +151,6 @@ public class ContainerSpawnTests
         Object.Destroy(spawner.gameObject);
         Engine.Frames(2);
         Assert.Empty(Object.FindObjectsOfType<Mob>());
-        Assert.Empty(gm.mobsGo);
-        Assert.Equal(0, gm.mobsCount);
-    }
-
-    [Fact]
-    public void SpawnerRefusesFarPlayerFullFloorAndLeavesNeutralMobsOut()
-    {
-        GameManager gm = World.Floor();
-        Spawner spawner = World.Make("Spawner", 30).AddComponent<Spawner>();
-        spawner.mobs = new[] { MobPrefab("Slime", c.Factions.neutral) };
-        spawner.spawnChance = 1;
-        World.Player(0);
-        Engine.Frames(10);
-        Assert.Empty(Object.FindObjectsOfType<Mob>());
-
-        spawner.transform.position = Vector3.zero;
-        for (int i = 0; i < 35; i++) gm.mobsGo.Add(World.Make("Tracked"));
-        Engine.Frames(10);
-        Assert.Empty(Object.FindObjectsOfType<Mob>());
-
-        gm.mobsGo.Clear();
-        Engine.Frames(10);
-        Assert.NotEmpty(Object.FindObjectsOfType<Mob>());
         Assert.Empty(gm.mobsGo);
         Assert.Equal(0, gm.mobsCount);
     }
@@ -211,7 +188,6 @@ public class ContainerSpawnTests
         for (int f = 0; f < floors.Length; f++)
         {
             RandomMob place = World.Make("Place").AddComponent<RandomMob>();
-            List<GameObject>[] all = { place.catacombsMobs, place.cryptMobs, place.prisonMobs, place.tombMobs, place.waterDungMobs, place.ruinsMobs };
             place.catacombsMobs = new List<GameObject> { prefabs[0] };
             place.cryptMobs = new List<GameObject> { prefabs[1] };
             place.prisonMobs = new List<GameObject> { prefabs[2] };

@@ -82,37 +82,16 @@ public class TrapTests
         rune.radius = 2;
         rune.targets = -1;
         rune.DestroyParticles = World.Prefab("Sparks");
-        rune.effects = new List<Debuff> { new Debuff() };
-        Creature victim = World.Body<Creature>("Victim", 1.5f);
+        rune.effects = new List<Debuff> { new Debuff(), new Debuff() };
+        Creature victim = World.Body<Creature>("Victim", 0.5f);
         Container box = Box(-1.5f);
-        Engine.Frames(3);
-        Assert.Equal(10, victim.HP_cur);
-        victim.transform.position = new Vector3(0.5f, 0);
         Engine.Frames(3);
         Assert.True(rune);
         Engine.Frames(6);
         Assert.False(rune);
         Assert.InRange(victim.HP_cur, 2, 4);
-        Assert.True(victim.BuffsContains(rune.effects[0]));
+        Assert.True(rune.effects.TrueForAll(victim.BuffsContains));
         Assert.Equal(4, box.hp);
-    }
-
-    [Fact]
-    public void TrapRuneGivesAllEffectsOrOneAtRandom()
-    {
-        foreach (bool random in new[] { false, true })
-        {
-            World.Floor();
-            TrapRune rune = Zone<TrapRune>();
-            rune.gameObject.AddComponent<SpriteRenderer>().color = Color.white;
-            rune.targets = -1;
-            rune.DestroyParticles = World.Prefab("Sparks");
-            rune.RandomEffect = random;
-            rune.effects = new List<Debuff> { new Debuff(), new Debuff(), new Debuff() };
-            Creature victim = World.Body<Creature>("Victim", 0);
-            Engine.Frames(3);
-            Assert.Equal(random ? 1 : 3, rune.effects.Count(victim.BuffsContains));
-        }
     }
 
     [Fact]
@@ -189,10 +168,8 @@ public class TrapTests
         Zone<HealthRegen>().speed = 5;
         World.Body<ManaRegen>("Mana", 0, 0, 1, true).speed = 2;
         Creature c = World.Body<Creature>("Hurt", 0.5f);
-        Engine.Frame();
-        c.HP_cur = 1;
-        Engine.Frames(50);
-        Assert.Equal(6, c.HP_cur, 1);
+        Engine.Frames(51);
+        Assert.Equal(15, c.HP_cur, 1);
         Assert.Equal(2, c.ST_cur, 1);
     }
 

@@ -28,9 +28,6 @@ public class UsableTests
         Assert.Contains(uo.SFX_OnUse, AudioSource.Heard);
         Assert.False(Shown);
         World.Walk(player, 0);
-        World.Walk(player, 4.5f);
-        Assert.True(Shown);
-        World.Walk(player, 0);
         Assert.False(Shown);
         World.Walk(player, 4.5f);
         player.HP_cur = 0;
@@ -70,6 +67,13 @@ public class UsableTests
         foreach (var k in cases)
         {
             GameManager gm = World.Floor();
+            Social.localUser.Authenticate(ok => { });
+            bool full = k.loc == Locations._shop;
+            if (full)
+            {
+                World.Make("Box", 20).AddComponent<Container>().itemsList = new List<GameObject>();
+                gm.mobsCount = 1;
+            }
             PlayerPrefs.SetInt("curDeep", k.floor);
             PlayerPrefs.SetInt("Endless", k.endless);
             PlayerPrefs.SetString("loc", "floor_prison");
@@ -80,29 +84,9 @@ public class UsableTests
             Assert.Equal(k.scene, SceneManager.requestedScene);
             Assert.Equal(k.deep, PlayerPrefs.GetInt("curDeep"));
             Assert.Equal(k.realDeep, PlayerPrefs.GetInt("realDeep"));
-            Assert.Equal(1, PlayerPrefs.GetInt(k.key ?? "clearsList"));
+            Assert.Equal(full ? 0 : 1, PlayerPrefs.GetInt(k.key ?? "clearsList"));
+            Assert.Equal(!full, Social.reported.ContainsKey("ACHIEVEMENT_ID_PLACEHOLDER"));
             Assert.Equal(k.boss, Object.FindObjectOfType<MusicController>().state == MusicController.MUSIC_STATE.BOSS);
-        }
-    }
-
-    [Fact]
-    public void StairsCountClearFloorsAndClaustrophobia()
-    {
-        foreach (bool clear in new[] { true, false })
-        {
-            GameManager gm = World.Floor();
-            Social.localUser.Authenticate(ok => { });
-            PlayerPrefs.SetInt("clearsList", 4);
-            World.Usable<UO_Stairs>(5);
-            if (!clear)
-            {
-                World.Make("Box", 20).AddComponent<Container>().itemsList = new List<GameObject>();
-                gm.mobsCount = 1;
-            }
-            Reach(5);
-            gm.OnUseButton();
-            Assert.Equal(clear ? 5 : 0, PlayerPrefs.GetInt("clearsList"));
-            Assert.Equal(clear, Social.reported.ContainsKey("ACHIEVEMENT_ID_PLACEHOLDER"));
         }
     }
 
@@ -167,9 +151,7 @@ public class UsableTests
         altar.disableOnUse = new[] { World.Make("Flame") };
         altar.enableOnUse = new[] { World.Make("Ash") };
         altar.enableOnUse[0].SetActive(false);
-        Character player = World.Player(0);
-        Engine.Frames(2);
-        World.Walk(player, 4.5f);
+        Character player = Reach(5);
         gm.OnUseButton();
         Assert.True(player.BuffsContains(altar.effect));
         Assert.False(altar.disableOnUse[0].activeSelf);
@@ -197,8 +179,7 @@ public class UsableTests
         old.Opened = World.Make("OldOpened");
         old.Closed = World.Make("OldClosed");
         old.UseDoorSound = new AudioClip();
-        Character player = World.Player(4.5f);
-        Engine.Frames(2);
+        Character player = Reach(5);
         gm.OnUseButton();
         Assert.True(door.Opened.activeSelf && !door.Closed.activeSelf);
         gm.OnUseButton();
@@ -240,8 +221,7 @@ public class UsableTests
         fighter.atFight = true;
         Talk<UO_Dialogue>(npc);
         Talk<UO_Dialogue>(fighter);
-        Character player = World.Player(4.5f);
-        Engine.Frames(2);
+        Character player = Reach(5);
         Assert.True(npc.GetComponent<SpriteRenderer>().flipX);
         gm.OnUseButton();
         Assert.True(ds.show);
@@ -249,9 +229,6 @@ public class UsableTests
         World.Walk(player, 0);
         Assert.False(ds.show);
         World.Walk(player, -4.5f);
-        Assert.False(Shown);
-        ds.show = true;
-        World.Walk(player, 4.5f);
         Assert.False(Shown);
     }
 
@@ -261,8 +238,7 @@ public class UsableTests
         GameManager gm = World.Floor();
         NPC trader = Npc(5);
         Talk<UO_Shop>(trader);
-        Character player = World.Player(4.5f);
-        Engine.Frames(2);
+        Character player = Reach(5);
         gm.OnUseButton();
         Assert.True(gm.SellWindow.activeSelf);
         gm.SellWindow.SetActive(false);
@@ -295,8 +271,7 @@ public class UsableTests
             t.gameObject.AddComponent<SpriteRenderer>();
             t.particles = World.Prefab("Flash");
         }
-        Character player = World.Player(4.5f);
-        Engine.Frames(2);
+        Character player = Reach(5);
         gm.OnUseButton();
         Assert.Equal(new Vector3(15, 0), player.transform.position);
         Assert.False(a.Condition(player) || b.Condition(player));

@@ -8,10 +8,9 @@ static class World
 {
     public static GameManager GM;
 
-    /// <summary>A fresh scene with the GameController object and a main camera.</summary>
-    public static GameManager Floor(int seed = 0)
+    public static GameManager Floor()
     {
-        Engine.Reset(seed);
+        Engine.Reset();
         GameObject gc = Make("GameController");
         gc.tag = "GameController";
         GM = gc.AddComponent<GameManager>();
@@ -46,7 +45,6 @@ static class World
         return go;
     }
 
-    /// <summary>An object with a circle collider and component T.</summary>
     public static T Body<T>(string name, float x, float y = 0, float radius = 0.5f, bool trigger = false) where T : Component, new()
     {
         GameObject go = Make(name, x, y);
@@ -64,7 +62,6 @@ static class World
         return player;
     }
 
-    /// <summary>A usable object: trigger, UsableObject and its behaviour T on one object.</summary>
     public static T Usable<T>(float x, bool disableButtonOnUse = true) where T : IUO, new()
     {
         T iuo = Body<T>(typeof(T).Name, x, 0, 1, true);
@@ -72,14 +69,12 @@ static class World
         return iuo;
     }
 
-    /// <summary>Moves the player to x and runs a frame so that triggers answer.</summary>
     public static void Walk(Creature player, float x)
     {
         player.transform.position = new Vector3(x, player.transform.position.y);
         Engine.Frames(2);
     }
 
-    /// <summary>The top bar under the GameController, with its four tabs.</summary>
     public static UI_RightTopBar Bar()
     {
         UI_RightTopBar bar = Make("RightTopBar", 0, 0, GM.gameObject).AddComponent<UI_RightTopBar>();
