@@ -64,7 +64,8 @@ namespace UnityEngine
         public static void Frame()
         {
             loading = false;
-            foreach (GameObject go in Live()) Activate(go);
+            foreach (GameObject go in Live())
+                if (go.transform.parent == null) Activate(go);
             foreach (MonoBehaviour mb in Behaviours())
             {
                 if (!mb.started && mb.enableSent && !mb.IsGone)

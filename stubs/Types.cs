@@ -61,7 +61,8 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized, r = Vector3.Cross(upwards, f).normalized;
-            if (r.sqrMagnitude == 0) r = Vector3.Cross(new Vector3(0, 1, 0), f).sqrMagnitude > 0 ? Vector3.Cross(new Vector3(0, 1, 0), f).normalized : new Vector3(1, 0, 0);
+            if (r.sqrMagnitude == 0) r = Vector3.Cross(new Vector3(0, 1, 0), f).normalized;
+            if (r.sqrMagnitude == 0) r = new Vector3(1, 0, 0);
             Vector3 u = Vector3.Cross(f, r);
             float trace = r.x + u.y + f.z;
             if (trace > 0)
