@@ -7,12 +7,9 @@ public class ContainerSpawnTests
 {
     static Container Chest(float hp, GameObject parent = null)
     {
-        Container chest = World.Body<Container>("Chest", 0);
+        Container chest = World.Box(0, hp);
         if (parent != null) chest.transform.SetParent(parent.transform);
-        chest.hp = hp;
         chest.price = 10;
-        chest.itemsList = new List<GameObject>();
-        chest.DestroyedParticles = World.Prefab("Debris");
         return chest;
     }
 

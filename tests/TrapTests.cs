@@ -10,15 +10,6 @@ public class TrapTests
         return World.Body<T>(typeof(T).Name, 0, 0, radius, true);
     }
 
-    static Container Box(float x, float hp = 5)
-    {
-        Container box = World.Body<Container>("Box", x);
-        box.hp = hp;
-        box.itemsList = new List<GameObject>();
-        box.DestroyedParticles = World.Prefab("Debris");
-        return box;
-    }
-
     [Fact]
     public void J6_TrapArrowFiresOnePooledArrowPerPosition()
     {
@@ -46,7 +37,7 @@ public class TrapTests
         Engine.Frames(51);
         Assert.InRange(victim.HP_cur, 4, 6);
         victim.transform.position = new Vector3(9, 0);
-        Container box = Box(0);
+        Container box = World.Box(0, 5);
         Engine.Frames(30);
         Assert.InRange(box.hp, 2, 4);
     }
@@ -84,7 +75,7 @@ public class TrapTests
         rune.DestroyParticles = World.Prefab("Sparks");
         rune.effects = new List<Debuff> { new Debuff(), new Debuff() };
         Creature victim = World.Body<Creature>("Victim", 0.5f);
-        Container box = Box(-1.5f);
+        Container box = World.Box(-1.5f, 5);
         Engine.Frames(3);
         Assert.True(rune);
         Engine.Frames(6);
@@ -109,7 +100,7 @@ public class TrapTests
                 t.DestroyParticles = t.UseParticles = World.Prefab("Sparks");
             }
             Creature victim = World.Body<Creature>("Victim", 0.5f);
-            Container box = Box(-0.5f);
+            Container box = World.Box(-0.5f, 5);
             Engine.Frames(3);
             Assert.False(rune);
             Assert.Equal(alone ? new Vector3(0.5f, 0) : new Vector3(20, 0), victim.transform.position);
@@ -180,7 +171,7 @@ public class TrapTests
         RayParticleDamage ray = World.Make("Ray").AddComponent<RayParticleDamage>();
         ray.damage = 4;
         Creature c = World.Body<Creature>("Hit", 3);
-        Container box = Box(5);
+        Container box = World.Box(5, 5);
         Engine.Frame();
         ray.SendMessage("OnParticleCollision", c.gameObject);
         ray.SendMessage("OnParticleCollision", box.gameObject);
@@ -205,7 +196,8 @@ public class TrapTests
         player.HP_max = 100;
         Creature friend = World.Body<Creature>("Friend", 0, 1);
         friend.faction = c.Factions.neutral;
-        Container box = Box(0, -1.2f);
+        Container box = World.Box(0, 5);
+        box.transform.position = new Vector3(0, -1.2f);
         hammer.gameObject.SetActive(false);
         Engine.Frame();
         hammer.gameObject.SetActive(true);

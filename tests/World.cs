@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,6 +53,15 @@ static class World
         coll.radius = radius;
         coll.isTrigger = trigger;
         return go.AddComponent<T>();
+    }
+
+    public static Container Box(float x, float hp)
+    {
+        Container box = Body<Container>("Box", x);
+        box.hp = hp;
+        box.itemsList = new List<GameObject>();
+        box.DestroyedParticles = Prefab("Debris");
+        return box;
     }
 
     public static Character Player(float x, float y = 0)
