@@ -52,7 +52,6 @@ static class Program
         gm.UseButton.gameObject.AddComponent<Image>();
         gm.UseButton.gameObject.SetActive(false);
         gc.AddComponent<SFXController>();
-        gc.AddComponent<CameraController>();
         gc.AddComponent<MusicController>();
         gc.AddComponent<AudioSource>();
         gc.AddComponent<PopupTextManager>().PopupTextPrefab = Prefab("PopupText").AddComponent<Text>();
@@ -70,7 +69,10 @@ static class Program
         }
         bar.MapFullscreen = Make("MapFullscreen", 0, bar.transform);
         bar.FOW_go = Make("FogOfWar", 0, bar.transform);
-        Make("Main Camera", 0).AddComponent<Camera>().tag = "MainCamera";
+        GameObject mainCamera = Make("Main Camera", 0);
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        mainCamera.AddComponent<CameraController>();
 
         GameObject player = Make("Player", 0);
         player.tag = "Player";

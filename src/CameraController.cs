@@ -6,8 +6,12 @@ using UnityEngine;
 /// </summary>
 public class CameraController : MonoBehaviour
 {
+    Vector3 rest;
+    int shakes;
+
     /// <summary>
-    /// Moves the object by up to strength each frame for time seconds, then puts it back.
+    /// Moves the object by up to strength each frame for time seconds, then puts it back where it
+    /// stood before the first of the shakes running.
     /// </summary>
     public void Shake(float time, float strength)
     {
@@ -16,13 +20,15 @@ public class CameraController : MonoBehaviour
 
     IEnumerator Shaking(float time, float strength)
     {
-        Vector3 start = transform.position;
+        if (shakes++ == 0)
+            rest = transform.position;
         float end = Time.time + time;
         while (Time.time < end)
         {
-            transform.position = start + new Vector3(Random.Range(-strength, strength), Random.Range(-strength, strength));
+            transform.position = rest + new Vector3(Random.Range(-strength, strength), Random.Range(-strength, strength));
             yield return null;
         }
-        transform.position = start;
+        shakes--;
+        transform.position = rest;
     }
 }

@@ -126,7 +126,7 @@ public class Container : MonoBehaviour
             {
                 if (itemsList.Count == 0)
                 {
-                    return;
+                    break;
                 }
                 if (Random.value < 0.3f)
                 {

@@ -19,6 +19,12 @@ public class Creature : MonoBehaviour
         HP_cur = HP_max;
     }
 
+    void Update()
+    {
+        if (HP_cur > HP_max)
+            HP_cur = HP_max;
+    }
+
     /// <summary>
     /// Takes damage times multiplier from HP_cur; at zero the creature dies.
     /// </summary>

@@ -37,9 +37,7 @@ public class PoisonTrigger : MonoBehaviour
     {
         if (coll.GetComponent<Creature>())
         {
-            // Any creature that is neither Character nor Mob makes GetComponent<Mob>() return
-            // null.
-            if (coll.GetComponent<Character>() || classes.Contains(coll.GetComponent<Mob>().mobClass))
+            if (coll.GetComponent<Character>() || (coll.GetComponent<Mob>() && classes.Contains(coll.GetComponent<Mob>().mobClass)))
             {
                 coll.GetComponent<Creature>().AddPoison(AttackDebuff);
             }

@@ -74,9 +74,7 @@ public class TrapTeleport : MonoBehaviour
                 if(TT != null && TT.Count > 0)
                 {
 
-                    // Each creature picks its own destination, but only the last chosen index is
-                    // destroyed below.
-                    index = TT.Count == 1 ? 0 : Random.Range(0, TT.Count);
+                    if (index == -1) index = TT.Count == 1 ? 0 : Random.Range(0, TT.Count);
                     mob.transform.position = TT[index].transform.position;
 
                     if (DestroySound) FindObjectOfType<SFXController>().PlaySFX(DestroySound, transform.position);

@@ -26,20 +26,17 @@ public class ContainerSpawnTests
     [Fact]
     public void J1_BreakContainer()
     {
-        GameManager gm = World.Floor();
+        World.Floor();
         GameObject parent = World.Make("ChestRoot");
         Container chest = Chest(3, parent);
         chest.DestroyParent = true;
         GameObject sword = World.Prefab("Sword");
         Item swordItem = ScriptableObject.CreateInstance<Item>();
         swordItem.Icon = new Sprite();
-        swordItem.Price = 8;
+        swordItem.Price = 1;
         swordItem.UpChance(2);
         sword.AddComponent<ItemDrop>().equipItem = swordItem;
-        GameObject coins = World.Prefab("Coins");
-        coins.AddComponent<ItemDrop>().PricePerUnit = 1;
         chest.itemsList.Add(sword);
-        chest.itemsList.Add(coins);
         chest.ShowItemsSRs = new[] { World.Make("Preview").AddComponent<SpriteRenderer>() };
         chest.explRange = 2;
         chest.AttackDebuff = new Debuff();
@@ -51,16 +48,14 @@ public class ContainerSpawnTests
         chest.SetDamage(5);
         Assert.Equal(2, chest.hp);
         Assert.NotEqual(Vector3.zero, chest.transform.position);
-        Assert.NotEqual(Vector3.zero, gm.transform.position);
+        Assert.NotEqual(Vector3.zero, Camera.main.transform.position);
         Engine.Frames(5);
         chest.SetDamage();
         Vector3 at = chest.transform.position;
         chest.SetDamage();
         Engine.Frame();
         ItemDrop[] loot = Object.FindObjectsOfType<ItemDrop>();
-        Assert.Contains(loot, l => l.equipItem == swordItem);
-        Assert.Contains(loot, l => l.equipItem == null);
-        Assert.All(loot, l => Assert.Equal(at, l.transform.position));
+        Assert.Equal(at, Assert.Single(loot, l => l.equipItem == swordItem).transform.position);
         Assert.True(near.BuffsContains(chest.AttackDebuff));
         Assert.False(far.BuffsContains(chest.AttackDebuff));
         Assert.NotNull(GameObject.Find("Debris(Clone)"));

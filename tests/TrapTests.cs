@@ -91,22 +91,22 @@ public class TrapTests
         foreach (bool alone in new[] { false, true })
         {
             World.Floor();
-            TrapTeleport rune = Zone<TrapTeleport>(0.3f), other = null;
-            if (!alone) other = World.Body<TrapTeleport>("Other", 20, 0, 0.3f, true);
+            TrapTeleport rune = Zone<TrapTeleport>(0.3f);
+            if (!alone) foreach (float x in new[] { 20f, 40f }) World.Body<TrapTeleport>("Other", x, 0, 0.3f, true);
             foreach (TrapTeleport t in Object.FindObjectsOfType<TrapTeleport>())
             {
                 t.gameObject.AddComponent<SpriteRenderer>().color = Color.white;
                 t.targets = -1;
                 t.DestroyParticles = t.UseParticles = World.Prefab("Sparks");
             }
-            Creature victim = World.Body<Creature>("Victim", 0.5f);
+            Creature victim = World.Body<Creature>("Victim", 0.5f), second = World.Body<Creature>("Second", 0, 0.5f);
             Container box = World.Box(-0.5f, 5);
             Engine.Frames(3);
             Assert.False(rune);
-            Assert.Equal(alone ? new Vector3(0.5f, 0) : new Vector3(20, 0), victim.transform.position);
+            Assert.Equal(alone ? new Vector3(0.5f, 0) : second.transform.position, victim.transform.position);
             Assert.Equal(alone ? -5 : 10, victim.HP_cur);
             Assert.Equal(alone ? 4 : 5, box.hp);
-            if (!alone) Assert.False(other);
+            if (!alone) Assert.NotEqual(victim.transform.position, Assert.Single(Object.FindObjectsOfType<TrapTeleport>()).transform.position);
         }
     }
 
@@ -145,6 +145,7 @@ public class TrapTests
             cloud.Init(5, 1, defaults);
             Character player = World.Player(0.5f);
             Mob rat = World.Body<Mob>("Rat", -0.5f);
+            World.Body<NPC>("Guard", 0, 0.5f);
             Engine.Frames(10);
             player.RemoveEffect(cloud.AttackDebuff);
             Assert.False(player.BuffsContains(cloud.AttackDebuff));
@@ -159,8 +160,10 @@ public class TrapTests
         Zone<HealthRegen>().speed = 5;
         World.Body<ManaRegen>("Mana", 0, 0, 1, true).speed = 2;
         Creature c = World.Body<Creature>("Hurt", 0.5f);
-        Engine.Frames(51);
-        Assert.Equal(15, c.HP_cur, 1);
+        Engine.Frame();
+        c.SetDamage(2);
+        Engine.Frames(50);
+        Assert.Equal(10, c.HP_cur);
         Assert.Equal(2, c.ST_cur, 1);
     }
 

@@ -22,12 +22,12 @@ static class World
         GM.SellWindow.SetActive(false);
         GM.HelpText = Make("HelpText", 0, 0, gc).AddComponent<Text>();
         gc.AddComponent<SFXController>();
-        gc.AddComponent<CameraController>();
         gc.AddComponent<MusicController>();
         gc.AddComponent<AudioSource>();
         gc.AddComponent<PopupTextManager>().PopupTextPrefab = Prefab("Popup").AddComponent<Text>();
         gc.AddComponent<DialogueSystem>();
-        Make("Camera").AddComponent<Camera>().tag = "MainCamera";
+        Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+        Camera.main.gameObject.AddComponent<CameraController>();
         return GM;
     }
 
