@@ -21,6 +21,7 @@ namespace UnityEngine
         static Dictionary<long, Collider2D[]> contacts = new Dictionary<long, Collider2D[]>();
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
         static bool loading = true;
+        const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         public static int frameCount { get; private set; }
 
@@ -145,9 +146,8 @@ namespace UnityEngine
             Tuple<Type, string> key = Tuple.Create(c.GetType(), name);
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
-                const BindingFlags all = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
                 for (Type t = c.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    m = t.GetMethods(all).FirstOrDefault(x => x.Name == name);
+                    m = t.GetMethods(Declared).FirstOrDefault(x => x.Name == name);
                 methods[key] = m;
             }
             if (m == null) return;
@@ -231,9 +231,8 @@ namespace UnityEngine
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
         {
-            const BindingFlags all = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             for (Type t = from.GetType(); t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
-                CopyFields(t.GetFields(all), from, to, map, depth);
+                CopyFields(t.GetFields(Declared), from, to, map, depth);
             if (from is Component && from.GetType().Assembly == typeof(Object).Assembly)
                 CopyFields(from.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public), from, to, map, depth);
         }
