@@ -84,13 +84,13 @@ public class Container : MonoBehaviour
 
                 GM.GetComponent<PopupTextManager>().CreatePopupText(Camera.main.WorldToScreenPoint(transform.position), LanguageManager.Instance.GetTextValue("hidenObject"), new Color(0.6f, 0.1f, 0.8f), 1.8f);
                 PlayerPrefs.SetInt("hiddenDesr", PlayerPrefs.GetInt("hiddenDesr") + 1);
-                // The "miner" key is written only in the success callback, so the report is
-                // retried on later breaks until it has run.
+                // The "miner" key is written only when the report succeeds, so it is retried on
+                // later breaks until then.
                 if (Social.localUser.authenticated && !PlayerPrefs.HasKey("miner") && PlayerPrefs.GetInt("hiddenDesr") >= 50)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_MINER", 100.0f, (bool success) =>
                     {
-                        PlayerPrefs.SetInt("miner", 1);
+                        if (success) PlayerPrefs.SetInt("miner", 1);
                         return;
                     });
                 }
@@ -114,7 +114,7 @@ public class Container : MonoBehaviour
     }
     /// <summary>
     /// Rolls items until the running value i reaches price; a 30% chance per roll, or a skipped or
-    /// failed equip item, adds a fraction of price, so with price 0 or above 10 the loop ends.
+    /// failed equip item, adds a fraction of price (a roll or a skip at least 1), so the loop ends.
     /// Equip items are taken out of itemsList, so each appears at most once.
     /// </summary>
     void GenerateLoot()
@@ -130,9 +130,7 @@ public class Container : MonoBehaviour
                 }
                 if (Random.value < 0.3f)
                 {
-                    // With price under 10 this adds 0, and the loop leaves only through the other
-                    // branches.
-                    i += (int)(price / 10);
+                    i += Mathf.Max(1, (int)(price / 10));
                 }
                 else
                 {
@@ -162,7 +160,7 @@ public class Container : MonoBehaviour
                     }
                     else
                     {
-                        i += (int)(price / 10);
+                        i += Mathf.Max(1, (int)(price / 10));
                         continue;
                     }
                 }
@@ -175,9 +173,9 @@ public class Container : MonoBehaviour
                 List<ItemDrop> ides = new List<ItemDrop>();
                 foreach (var item in droped)
                 {
-                    if (item.GetComponentInChildren<ItemDrop>() && item.GetComponentInChildren<ItemDrop>().equipItem != null)
+                    if (item.GetComponentInChildren<ItemDrop>(true) && item.GetComponentInChildren<ItemDrop>(true).equipItem != null)
                     {
-                        ides.Add(item.GetComponentInChildren<ItemDrop>());
+                        ides.Add(item.GetComponentInChildren<ItemDrop>(true));
                     }
                 }
                 if (ides.Count == 0)

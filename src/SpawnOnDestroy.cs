@@ -36,8 +36,8 @@ public class SpawnOnDestroy : MonoBehaviour
             } while (Physics2D.OverlapCircle(transform.position + loc, 0.5f, obstacles) || Physics2D.Raycast(transform.position, loc, loc.magnitude, obstacles));
             GameObject go = Instantiate(obj[obj.Length > 0 ? Random.Range(0, obj.Length) : 0], transform.position + loc, Quaternion.identity);
             // Only instances with a Mob count toward mobCount, so non-mob entries are extra and
-            // the loop runs until enough mobs are made.
-            if (go.GetComponent<Mob>()) mobCount -= 1;
+            // the loop runs until enough mobs are made; with no Mob in obj every instance counts.
+            if (go.GetComponent<Mob>() || System.Array.TrueForAll(obj, o => !o.GetComponent<Mob>())) mobCount -= 1;
             go.SetActive(false);
             objects.Add(go);
         }

@@ -92,7 +92,7 @@ public class Spawner : MonoBehaviour
     {
         if (killAllOnDestroy && mobsList.Count > 0)
             foreach (var mob in mobsList)
-                if (mob.GetComponent<Creature>())
+                if (mob != null && mob.GetComponent<Creature>())
                 {
                     // Deals each tracked mob its full current HP.
                     mob.GetComponent<Creature>().SetDamage(mob.GetComponent<Creature>().HP_cur, 1, true, null, false, true);

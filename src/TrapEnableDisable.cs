@@ -10,6 +10,11 @@ public class TrapEnableDisable : MonoBehaviour
     public GameObject ActivatedGo;
     float time;
 
+    void Start()
+    {
+        time = Time.time;
+    }
+
     void FixedUpdate()
     {
         if (Time.time > time)

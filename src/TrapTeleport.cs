@@ -78,7 +78,7 @@ public class TrapTeleport : MonoBehaviour
                     mob.transform.position = TT[index].transform.position;
 
                     if (DestroySound) FindObjectOfType<SFXController>().PlaySFX(DestroySound, transform.position);
-                    Destroy(Instantiate(UseParticles, mob.transform.position, Quaternion.identity));       
+                    Destroy(Instantiate(UseParticles, mob.transform.position, Quaternion.identity), 1.2f);       
                         
                 }else mob.GetComponent<Creature>().SetDamage(damage, 1, true, null, true);
 

@@ -168,6 +168,8 @@ public class UO_Stairs : IUO
                     {
                         PlayerPrefs.SetInt("clearFloors", 0);
 
+                        FindObjectOfType<MusicController>().ChangeState(MusicController.MUSIC_STATE.BOSS);
+
                         PlayerPrefs.SetInt("curDeep", 1);
 
                         if (PlayerPrefs.GetInt("waterDungBoss") == 0)

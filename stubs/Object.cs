@@ -117,22 +117,24 @@ namespace UnityEngine
             else if (!value && was) Engine.Deactivate(this);
         }
 
+        /// <summary>Throws once the object is destroyed, as the engine does.</summary>
         public T GetComponent<T>()
         {
+            if (destroyed) throw new MissingReferenceException("The GameObject " + name + " has been destroyed.");
             foreach (Component c in components)
                 if (c is T t && !c.destroyed) return t;
             return default(T);
         }
 
-        /// <summary>Searches this object, then its active children, depth first.</summary>
-        public T GetComponentInChildren<T>()
+        /// <summary>Searches this object, then its children, depth first; only active ones unless includeInactive.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
+            if (!includeInactive && !activeInHierarchy) return default(T);
             T own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in transform.children)
             {
-                if (!child.gameObject.activeSelf) continue;
-                T found = child.gameObject.GetComponentInChildren<T>();
+                T found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
             return default(T);
@@ -177,6 +179,11 @@ namespace UnityEngine
                 if (go.tag == tag) return go;
             return null;
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object

@@ -128,6 +128,7 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
+        public static int Max(int a, int b) { return a > b ? a : b; }
     }
 
     public static class Random

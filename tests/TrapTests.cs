@@ -46,6 +46,7 @@ public class TrapTests
     public void J8_TrapEnableDisableKeepsTheSchedule()
     {
         World.Floor();
+        Engine.Frames(100);
         TrapEnableDisable trap = World.Make("Trap").AddComponent<TrapEnableDisable>();
         trap.ActivatedGo = World.Make("Spikes");
         trap.timeEnabled = 0.1f;

@@ -58,7 +58,7 @@ public class UsableTests
             (Locations.prison, 5, 0, "floor_prisonBoss", "prisonBoss", 1, 0, true),
             (Locations.prisonBoss, 1, 0, "floor_waterDung", "tomb", 1, 1, false),
             (Locations.tomb, 2, 0, "floor_tomb", null, 3, 1, false),
-            (Locations.waterDung, 5, 0, "floor_waterDungBoss", "waterDungBoss", 1, 0, false),
+            (Locations.waterDung, 5, 0, "floor_waterDungBoss", "waterDungBoss", 1, 0, true),
             (Locations.waterDungBoss, 1, 0, "floor_ruins", "ruins", 1, 1, false),
             (Locations.ruins, 5, 0, "floor_ruins", "altarOfLight", 6, 0, false),
             (Locations._shop, 3, 0, "floor_prison", null, 3, 0, false),
