@@ -21,9 +21,8 @@ public class UI_RightTopBar : MonoBehaviour
 
         GM = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
 
-        // The saved tab defaults to 4, which is States.disabled, so a first run opens with no bar
-        // shown.
-        cur_state = (States)PlayerPrefs.GetInt("RTB_state", 4);
+        // The saved tab defaults to States.disabled, so a first run opens with no bar shown.
+        cur_state = (States)PlayerPrefs.GetInt("RTB_state", (int)States.disabled);
         // get map level
         canShowMapIndex = PlayerPrefs.GetInt("bld_map", 0);
 
@@ -34,15 +33,15 @@ public class UI_RightTopBar : MonoBehaviour
 		// disable minimap button
 		if (canShowMapIndex == 0)
         {
-            // Index 0 is the minimap button, matching States.minimap; with no map level the tab
-            // also falls back to disabled so a saved minimap state cannot reopen it.
-            buttons[0].interactable = false;
+            // With no map level the tab also falls back to disabled so a saved minimap state
+            // cannot reopen it.
+            buttons[(int)States.minimap].interactable = false;
             FOW_go.SetActive(false);
             if (cur_state == States.minimap)
                 cur_state = States.disabled;
         }
 
-        // disable quest button button
+        // disable quest button
         if (PlayerPrefs.GetInt("maxRaids") <= 5)
         {
             // The quest tab needs more than 5 "maxRaids"; a missing key reads as 0 and keeps it
@@ -64,7 +63,7 @@ public class UI_RightTopBar : MonoBehaviour
     {
         if (has)
         {
-            buttons[1].interactable = true;
+            buttons[(int)States.logs].interactable = true;
             if (PlayerPrefs.GetInt("OldPetsTab") == 1 && cur_state == States.disabled)
             {
                 cur_state = States.logs;
@@ -75,7 +74,7 @@ public class UI_RightTopBar : MonoBehaviour
         }
         else
         {
-            buttons[1].interactable = false;
+            buttons[(int)States.logs].interactable = false;
             // if cur state is logs, switch to disabled
             if (cur_state == States.logs)
             {
@@ -93,8 +92,8 @@ public class UI_RightTopBar : MonoBehaviour
             return;
 
 		// if map level is 0, disabled state to
-		if (index == 0 && canShowMapIndex == 0)
-			index = 4;
+		if (index == (int)States.minimap && canShowMapIndex == 0)
+			index = (int)States.disabled;
 
 		// Pressing the active tab again closes it; otherwise the pressed tab opens.
 		if ((int)cur_state == index)
@@ -102,7 +101,7 @@ public class UI_RightTopBar : MonoBehaviour
         else
             cur_state = (States)index;
 
-        // sace RTB state
+        // save RTB state
         PlayerPrefs.SetInt("RTB_state", (int)cur_state);
         // reset old tab value
         PlayerPrefs.SetInt("OldPetsTab", 0);

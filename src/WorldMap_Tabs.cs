@@ -96,7 +96,7 @@ public class WorldMap_Tabs : MonoBehaviour
             WM = GameObject.FindObjectOfType<WorldManager>();
 
         // endless
-        buttons[2].gameObject.SetActive(WM.locationsList[WM.locationIndex].Endless);
+        buttons[(int)tabs.endless].gameObject.SetActive(WM.locationsList[WM.locationIndex].Endless);
         // The next button is locked while the endless tab is open.
         but_next.GetComponentInChildren<Button>().interactable = !(_tab == tabs.endless);
 
