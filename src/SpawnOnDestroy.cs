@@ -18,7 +18,7 @@ public class SpawnOnDestroy : MonoBehaviour
         objects = new List<GameObject>();
         // Random.Range on ints excludes the max, so the count is minMobsCount to maxMobsCount - 1;
         // e.g. 2 and 5 give 2, 3 or 4.
-        int mobCount = Mathf.RoundToInt(Random.Range(minMobsCount, maxMobsCount));
+        int mobCount = Random.Range(minMobsCount, maxMobsCount);
         while (mobCount > 0)
         {
             int i = 0;

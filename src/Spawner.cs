@@ -51,7 +51,7 @@ public class Spawner : MonoBehaviour
                 // this tick entirely if that spot is blocked.
                 if (i > 5)
                 {
-                    if (Physics2D.OverlapCircle(transform.position, 0.15f, (int)obstacles)) return;
+                    if (Physics2D.OverlapCircle(transform.position, 0.15f, obstacles)) return;
                     else
                     {
                         loc = Vector2.zero;

@@ -24,8 +24,7 @@ public class UO_Stairs : IUO
             if (GM.location != Locations._shop && GM.location != Locations._ambush)
             {
                 // increase real deep
-                int realDeep = PlayerPrefs.GetInt("realDeep") + 1;
-                PlayerPrefs.SetInt("realDeep", realDeep);
+                PlayerPrefs.SetInt("realDeep", PlayerPrefs.GetInt("realDeep") + 1);
             }
         }
 
@@ -48,8 +47,7 @@ public class UO_Stairs : IUO
         if (PlayerPrefs.GetInt("thisIsClear") == 1 || GM.mobsCount == 0)
         {
             // ACHIEVEMENT: Airbender & Magic-Basher
-            int clears = PlayerPrefs.GetInt("clearsList") + 1;
-            PlayerPrefs.SetInt("clearsList", clears);
+            PlayerPrefs.SetInt("clearsList", PlayerPrefs.GetInt("clearsList") + 1);
         }
         else
             PlayerPrefs.SetInt("clearsList", 0);

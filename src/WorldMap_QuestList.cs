@@ -19,8 +19,6 @@ public class WorldMap_QuestList : MonoBehaviour
     /// </summary>
     public void Initialize()
     {
-        quests = new List<Quest>();
-
         quests = GameObject.FindObjectOfType<QuestManager>().GetRadiantQuestsList();
 
        // Children are removed from the last index down so removal never shifts an index still to

@@ -33,8 +33,7 @@ public class WorldMap_Tabs : MonoBehaviour
     void UpdateFloors()
     {
         // 5
-        bool statement_5 = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 5;
-        but5.interactable = statement_5;
+        but5.interactable = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 5;
         but5.GetComponentInChildren<Text>().text = SmartLocalization.LanguageManager.Instance.GetTextValue("floorStart_5");
 
         // Without "Ultimate" the label is greyed and followed by the save notice, but interactable
@@ -50,8 +49,7 @@ public class WorldMap_Tabs : MonoBehaviour
 
         // 10
 
-        bool statement_10 = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 10;
-        but10.interactable = statement_10;
+        but10.interactable = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 10;
         but10.GetComponentInChildren<Text>().text = SmartLocalization.LanguageManager.Instance.GetTextValue("floorStart_10");
 
         if (PlayerPrefs.GetInt("Ultimate") == 0)
@@ -63,8 +61,7 @@ public class WorldMap_Tabs : MonoBehaviour
         but10.GetComponentInChildren<Text>().color = (but10.interactable) ? text_pressed : text_normal;
 
         // 25
-        bool statement_25 = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 25;
-        but25.interactable = statement_25;
+        but25.interactable = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 25;
         but25.GetComponentInChildren<Text>().text = SmartLocalization.LanguageManager.Instance.GetTextValue("floorStart_25");
 
         if (PlayerPrefs.GetInt("Ultimate") == 0)
@@ -76,8 +73,7 @@ public class WorldMap_Tabs : MonoBehaviour
         but25.GetComponentInChildren<Text>().color = (but25.interactable) ? text_pressed : text_normal;
 
         // 50
-        bool statement_50 = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 50;
-        but50.interactable = statement_50;
+        but50.interactable = PlayerPrefs.GetInt(WM.locationsList[WM.locationIndex].location.ToString() + "Endless") >= 50;
         but50.GetComponentInChildren<Text>().text = SmartLocalization.LanguageManager.Instance.GetTextValue("floorStart_50");
 
         if (PlayerPrefs.GetInt("Ultimate") == 0)

@@ -127,7 +127,6 @@ namespace UnityEngine
         public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-        public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static int Max(int a, int b) { return a > b ? a : b; }
     }
 
