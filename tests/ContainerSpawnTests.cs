@@ -24,7 +24,7 @@ public class ContainerSpawnTests
     }
 
     [Fact]
-    public void J1_BreakContainer()
+    public void BreakContainer()
     {
         World.Floor();
         GameObject parent = World.Make("ChestRoot");
@@ -63,7 +63,7 @@ public class ContainerSpawnTests
     }
 
     [Fact]
-    public void J2_CountersAchievementsAndMaster()
+    public void CountersAchievementsAndMaster()
     {
         World.Floor();
         GameObject coffinPrefab = World.Prefab("SpawnerCoffin");
@@ -104,7 +104,7 @@ public class ContainerSpawnTests
     }
 
     [Fact]
-    public void J3_SpawnerSpawnsWithinCapsAndKillsOnDestroy()
+    public void SpawnerSpawnsWithinCapsAndKillsOnDestroy()
     {
         GameManager gm = World.Floor();
         Spawner spawner = World.Make("Spawner", 3).AddComponent<Spawner>();
@@ -148,7 +148,7 @@ public class ContainerSpawnTests
     }
 
     [Fact]
-    public void J4_SpawnOnDestroyRevealsHiddenMobs()
+    public void SpawnOnDestroyRevealsHiddenMobs()
     {
         GameManager gm = World.Floor();
         gm.mobsGo.Add(World.Make("Tracked"));
@@ -168,7 +168,7 @@ public class ContainerSpawnTests
     }
 
     [Fact]
-    public void J5_RandomMobSpawnsTheFloorsMobForThePlayer()
+    public void RandomMobSpawnsTheFloorsMobForThePlayer()
     {
         string[] floors = { "floor_catacombs", "floor_crypt", "floor_prison", "floor_tomb", "floor_waterDung", "floor_ruins", "floor_catacombsBoss", "floor_prisonBoss" };
         int[] lists = { 0, 1, 2, 3, 4, 5, 0, 2 };

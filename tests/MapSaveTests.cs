@@ -9,7 +9,7 @@ using Xunit;
 public class MapSaveTests
 {
     [Fact]
-    public void J26_TopBarTabsLocksAndMap()
+    public void TopBarTabsLocksAndMap()
     {
         GameManager gm = World.Floor();
         PlayerPrefs.SetInt("RTB_state", 0);
@@ -54,7 +54,7 @@ public class MapSaveTests
     }
 
     [Fact]
-    public void J27_WorldMapTabsAndEndlessFloors()
+    public void WorldMapTabsAndEndlessFloors()
     {
         World.Floor();
         World.Make("World").AddComponent<WorldManager>().locationsList.Add(new LocationsClass { location = Locations.prison, Endless = true });
@@ -83,7 +83,7 @@ public class MapSaveTests
     }
 
     [Fact]
-    public void J28_QuestListShowsQuestsNotReady()
+    public void QuestListShowsQuestsNotReady()
     {
         World.Floor();
         World.Make("Quests").AddComponent<QuestManager>().radiantQuests = new List<Quest>
@@ -109,7 +109,7 @@ public class MapSaveTests
     }
 
     [Fact]
-    public void J29_SaveDataRoundTripsAndRefusesForeignTypes()
+    public void SaveDataRoundTripsAndRefusesForeignTypes()
     {
         SaveData back = SaveData.FromBytes(SaveData.ToBytes(new SaveData { coins = 12, gems = 3 }));
         Assert.Equal(12, back.coins);
@@ -123,7 +123,7 @@ public class MapSaveTests
     }
 
     [Fact]
-    public void J30_AnswerNodeFindsItsTargetObject()
+    public void AnswerNodeFindsItsTargetObject()
     {
         World.Floor();
         NPC innkeeper = World.Make("Innkeeper").AddComponent<NPC>();

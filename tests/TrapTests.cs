@@ -11,7 +11,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J6_TrapArrowFiresOnePooledArrowPerPosition()
+    public void TrapArrowFiresOnePooledArrowPerPosition()
     {
         World.Floor();
         TrapArrow trap = World.Make("Trap").AddComponent<TrapArrow>();
@@ -28,7 +28,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J7_TrapDamageContinusHitsOncePerCooldown()
+    public void TrapDamageContinusHitsOncePerCooldown()
     {
         World.Floor();
         TrapDamageContinus trap = Zone<TrapDamageContinus>();
@@ -43,7 +43,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J8_TrapEnableDisableKeepsTheSchedule()
+    public void TrapEnableDisableKeepsTheSchedule()
     {
         World.Floor();
         Engine.Frames(100);
@@ -63,7 +63,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J9_TrapRuneBurstsAfterTheFade()
+    public void TrapRuneBurstsAfterTheFade()
     {
         World.Floor();
         PlayerPrefs.SetInt("realDeep", 5);
@@ -87,7 +87,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J10_TrapTeleportMovesToAnotherRuneOrHurts()
+    public void TrapTeleportMovesToAnotherRuneOrHurts()
     {
         foreach (bool alone in new[] { false, true })
         {
@@ -112,7 +112,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J11_DeBuffZoneAffectsOtherFactionsInside()
+    public void DeBuffZoneAffectsOtherFactionsInside()
     {
         World.Floor();
         DeBuffZone zone = Zone<DeBuffZone>();
@@ -136,7 +136,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J12_PoisonTriggerPoisonsOnceByClass()
+    public void PoisonTriggerPoisonsOnceByClass()
     {
         foreach (bool defaults in new[] { true, false })
         {
@@ -155,7 +155,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J13_HealthAndManaRegenInside()
+    public void HealthAndManaRegenInside()
     {
         World.Floor();
         Zone<HealthRegen>().speed = 5;
@@ -169,7 +169,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J14_RayParticleDamageHitsCreaturesAndContainers()
+    public void RayParticleDamageHitsCreaturesAndContainers()
     {
         World.Floor();
         RayParticleDamage ray = World.Make("Ray").AddComponent<RayParticleDamage>();
@@ -184,7 +184,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J15_PaladinHummerFliesHurtsAndReturns()
+    public void PaladinHummerFliesHurtsAndReturns()
     {
         World.Floor();
         BossAI_Paladin boss = World.Make("Paladin").AddComponent<BossAI_Paladin>();
@@ -216,7 +216,7 @@ public class TrapTests
     }
 
     [Fact]
-    public void J16_RandomSpriteAndPlatformTool()
+    public void RandomSpriteAndPlatformTool()
     {
         World.Floor();
         RandomSprite random = World.Make("Pot").AddComponent<RandomSprite>();

@@ -8,7 +8,7 @@ public class UsableTests
     static bool Shown { get { return World.GM.UseButton.gameObject.activeSelf; } }
 
     [Fact]
-    public void J17_UseButtonShowsIconRunsOnUseAndHides()
+    public void UseButtonShowsIconRunsOnUseAndHides()
     {
         GameManager gm = World.Floor();
         UO_Altar altar = World.Usable<UO_Altar>(5);
@@ -45,7 +45,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J23_StairsSaveAndMoveOn()
+    public void StairsSaveAndMoveOn()
     {
         var cases = new (Locations loc, int floor, int endless, string scene, string key, int deep, int realDeep, bool boss)[]
         {
@@ -91,7 +91,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J24_TablesOpenTheMapAndShowHelp()
+    public void TablesOpenTheMapAndShowHelp()
     {
         GameManager gm = World.Floor();
         UI_RightTopBar bar = World.Bar();
@@ -113,7 +113,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J25_TorchDropsOrLights()
+    public void TorchDropsOrLights()
     {
         GameManager gm = World.Floor();
         Item torchItem = ScriptableObject.CreateInstance<Item>();
@@ -142,7 +142,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J18_AltarBuffsSwitchesAndWaits()
+    public void AltarBuffsSwitchesAndWaits()
     {
         GameManager gm = World.Floor();
         UO_Altar altar = World.Usable<UO_Altar>(5);
@@ -166,7 +166,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J19_DoorsToggleUnlessLocked()
+    public void DoorsToggleUnlessLocked()
     {
         GameManager gm = World.Floor();
         UO_Door door = World.Usable<UO_Door>(5, false);
@@ -213,7 +213,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J20_DialogueOpensWithTheNpcAndClosesOnLeaving()
+    public void DialogueOpensWithTheNpcAndClosesOnLeaving()
     {
         GameManager gm = World.Floor();
         DialogueSystem ds = Object.FindObjectOfType<DialogueSystem>();
@@ -233,7 +233,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J21_ShopSellsToFriendsAndShopTriggerOnKey()
+    public void ShopSellsToFriendsAndShopTriggerOnKey()
     {
         GameManager gm = World.Floor();
         NPC trader = Npc(5);
@@ -262,7 +262,7 @@ public class UsableTests
     }
 
     [Fact]
-    public void J22_RandomTeleportMovesAndCoolsDown()
+    public void RandomTeleportMovesAndCoolsDown()
     {
         GameManager gm = World.Floor();
         UO_RandomTeleport a = World.Usable<UO_RandomTeleport>(5, false), b = World.Usable<UO_RandomTeleport>(15, false);
