@@ -46,8 +46,6 @@ namespace UnityEngine
 
         public void Play() { Heard.Add(clip); }
 
-        public void PlayOneShot(AudioClip oneShot) { Heard.Add(oneShot); }
-
         public static void PlayClipAtPoint(AudioClip oneShot, Vector3 position) { Heard.Add(oneShot); }
     }
 

@@ -23,7 +23,7 @@ namespace UnityEngine
         static bool loading = true;
         const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        public static int frameCount { get; private set; }
+        static int frameCount;
 
         /// <summary>Empties the scene and resets time, PlayerPrefs, sign-in, sound and the random seed.</summary>
         public static void Reset(int seed = 0)

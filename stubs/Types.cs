@@ -124,7 +124,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
+        public const float Deg2Rad = (float)(Math.PI / 180);
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static int Max(int a, int b) { return a > b ? a : b; }
