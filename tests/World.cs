@@ -41,7 +41,7 @@ static class World
 
     public static GameObject Prefab(string name)
     {
-        GameObject go = new GameObject(name);
+        GameObject go = Make(name);
         Engine.Prefab(go);
         return go;
     }
