@@ -66,16 +66,16 @@ public class ContainerSpawnTests
     public void CountersAchievementsAndMaster()
     {
         World.Floor();
-        GameObject coffinPrefab = World.Prefab("SpawnerCoffin");
-        coffinPrefab.AddComponent<Container>().hp = 1;
-        coffinPrefab.GetComponent<Container>().itemsList = new List<GameObject>();
-        coffinPrefab.GetComponent<Container>().DestroyedParticles = World.Prefab("Debris");
+        Container coffinPrefab = World.Prefab("SpawnerCoffin").AddComponent<Container>();
+        coffinPrefab.hp = 1;
+        coffinPrefab.itemsList = new List<GameObject>();
+        coffinPrefab.DestroyedParticles = World.Prefab("Debris");
         Container hidden = Chest(1);
         hidden.hide = true;
         PlayerPrefs.SetInt("coffins", 49);
         PlayerPrefs.SetInt("hiddenDesr", 49);
         Social.localUser.Authenticate(ok => { });
-        Container coffin = Object.Instantiate(coffinPrefab).GetComponent<Container>();
+        Container coffin = Object.Instantiate(coffinPrefab);
         Engine.Frames(2);
         coffin.SetDamage();
         Assert.Equal(50, PlayerPrefs.GetInt("coffins"));

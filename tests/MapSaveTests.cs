@@ -57,7 +57,8 @@ public class MapSaveTests
     public void WorldMapTabsAndEndlessFloors()
     {
         World.Floor();
-        World.Make("World").AddComponent<WorldManager>().locationsList.Add(new LocationsClass { location = Locations.prison, Endless = true });
+        WorldManager world = World.Make("World").AddComponent<WorldManager>();
+        world.locationsList.Add(new LocationsClass { location = Locations.prison, Endless = true });
         PlayerPrefs.SetInt("prisonEndless", 10);
         WorldMap_Tabs tabs = World.Make("Tabs").AddComponent<WorldMap_Tabs>();
         tabs.buttons = new[] { Labelled("Location"), Labelled("Quests"), Labelled("Endless") };
@@ -80,6 +81,10 @@ public class MapSaveTests
         Assert.False(tabs.but_next.GetComponent<Button>().interactable);
         Assert.Equal(Color.magenta, tabs.buttons[2].GetComponent<Image>().color);
         Assert.Contains(tabs.SFX_click, AudioSource.Heard);
+        world.locationsList.Add(new LocationsClass { location = Locations.tomb });
+        world.locationIndex = 1;
+        tabs.SelectTab(0);
+        Assert.True(!tabs.buttons[2].gameObject.activeSelf && tabs.LocationScreen.activeSelf);
     }
 
     [Fact]
